@@ -1,0 +1,10 @@
+/*
+ * The screens GameState moves between.
+ */
+public enum GState
+{
+	STARTUP,
+	CHARACTER_SELECT,
+	MINIGAME,
+	CREDITS,
+}

@@ -1,0 +1,7 @@
+/*
+ * An app store's billing, set up when Global wakes.
+ */
+interface IStoreSystem
+{
+	void Initialize();
+}
