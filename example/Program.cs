@@ -13,8 +13,15 @@ public static class Program
 		switch (job)
 		{
 		case "start": Start(); break;
+		case "global": GlobalJob(); break;
+		case "states": States(args); break;
+		case "textures": Textures(args); break;
+		case "tmtest": TMTestJob(args); break;
+		case "startup-graphics": StartupGraphicsJob(); break;
+		case "graphic-select": GraphicSelectJob(args); break;
 		default:
-			Console.WriteLine("unknown job " + job);
+			Console.WriteLine("jobs: start | global | states [STATE|autostart ...] | textures [SLOT] | tmtest [LOAD|UNLOAD ...]");
+			Console.WriteLine("  | startup-graphics | graphic-select [SD|HD|none]");
 			return 1;
 		}
 		return 0;
@@ -27,5 +34,89 @@ public static class Program
 		TextureManager.Load(MaterialIndex.UI_MAINPAGE);
 		EngineLoop.Run(1);
 		Console.WriteLine("after 1 s: frame " + Time.frameCount + ", player at " + Player.Singleton.Position + ", textures " + Scene.LoadedSlots());
+	}
+
+	static void GlobalJob()
+	{
+		Scene.BuildStart();
+		GoogleStoreSystem store = Global.ActiveStore as GoogleStoreSystem;
+		Console.WriteLine("store: " + Global.ActiveStore.GetType().Name + ", billing connected " + AndroidBilling.connected + ", products owned " + store.ownedProducts.Length);
+		Console.WriteLine("player ID: " + Global.GetUniquePlayerID + ", read again: " + Global.GetUniquePlayerID);
+		Console.WriteLine("files: " + Global.SpawnInfoFile + ", " + Global.SpecialInfoFile);
+		EngineLoop.Focus(true);
+		Console.WriteLine("focus gained: Chartboost app " + ChartBoostAndroid.appId + ", session open " + ChartBoostAndroid.sessionOpen);
+		EngineLoop.Focus(false);
+		Console.WriteLine("focus lost: session open " + ChartBoostAndroid.sessionOpen);
+	}
+
+	static void States(string[] args)
+	{
+		Scene.BuildStart();
+		string[] steps = args.Length > 1 ? args[1..] : new[] { "CHARACTER_SELECT", "STARTUP", "MINIGAME", "STARTUP", "MINIGAME", "autostart", "STARTUP", "CREDITS", "STARTUP" };
+		foreach (string step in steps)
+		{
+			if (step == "autostart") { Minigame.autoStart = true; Console.WriteLine("Minigame.autoStart = true"); continue; }
+			GameState.SetState((GState)Enum.Parse(typeof(GState), step));
+			EngineLoop.Run(1);
+			Console.WriteLine(GameState.gameState + ": UI " + Scene.ActiveScreen() + ", player " + Player.Singleton.gameObject.active
+				+ ", startup graphics " + Scene.startupGraphics.active + ", minigame " + Scene.minigame.active + ", credits " + Scene.credits.active
+				+ ", character select " + Scene.characterSelect.active + ", StartUI.autoStart " + StartUI.autoStart);
+			Console.WriteLine("  textures " + Scene.LoadedSlots());
+		}
+	}
+
+	static void Textures(string[] args)
+	{
+		MaterialIndex slot = args.Length > 1 ? (MaterialIndex)Enum.Parse(typeof(MaterialIndex), args[1]) : MaterialIndex.CAVE;
+		EngineLoop.Clear();
+		try { TextureManager.Load(slot); }
+		catch (UnityException e) { Console.WriteLine("Load before wake: " + e.Message); }
+		Scene.BuildStart();
+		Material m = Scene.textureManager.materials[(int)slot];
+		TextureManager.Load(slot);
+		Texture first = m.mainTexture;
+		TextureManager.Load(slot);
+		Console.WriteLine("Load " + slot + ": " + (first == null ? "empty" : first.name) + ", second Load reuses it: " + (first != null && ReferenceEquals(first, m.mainTexture)));
+		TextureManager.Unload(slot);
+		Console.WriteLine("Unload: " + (m.mainTexture == null ? "empty" : m.mainTexture.name));
+		TextureManager.ReplaceWith(slot, "Textures/Missing");
+		TextureManager.Load(slot);
+		Console.WriteLine("Load with a missing file: " + (m.mainTexture == null ? "empty" : m.mainTexture.name));
+		TextureManager.ReplaceWith(slot, Scene.TextureNames()[(int)slot]);
+		TextureManager.Load(slot);
+		Console.WriteLine("next Load with the file back: " + (m.mainTexture == null ? "empty" : m.mainTexture.name));
+	}
+
+	static void TMTestJob(string[] args)
+	{
+		Scene.BuildStart();
+		new GameObject("TMTest").AddComponent<TMTest>();
+		foreach (string button in args.Length > 1 ? args[1..] : new[] { "LOAD", "UNLOAD" })
+		{
+			GUILayout.Click(button);
+			EngineLoop.Run(0.2f);
+			Console.WriteLine("clicked " + button + ": textures " + Scene.LoadedSlots());
+		}
+	}
+
+	static void StartupGraphicsJob()
+	{
+		Scene.BuildStart();
+		StartupGraphics.Hide();
+		Console.WriteLine("Hide: startup graphics " + Scene.startupGraphics.active + ", logo " + Scene.logo.active);
+		StartupGraphics.Show();
+		Console.WriteLine("Show: startup graphics " + Scene.startupGraphics.active + ", logo " + Scene.logo.active);
+	}
+
+	static void GraphicSelectJob(string[] args)
+	{
+		string tap = args.Length > 1 ? args[1] : "HD";
+		HighresGraphicReplace.FORCE_HIGHRES = tap == "SD";
+		GameObject choices = Scene.BuildGraphicSelect();
+		Console.WriteLine("FORCE_HIGHRES " + HighresGraphicReplace.FORCE_HIGHRES + ", tapping " + tap);
+		Scene.Tap(tap == "SD" ? Scene.ScreenPoint(-50, 0) : tap == "HD" ? Scene.ScreenPoint(50, 0) : Scene.ScreenPoint(140, 90));
+		Console.WriteLine("after the tap: FORCE_HIGHRES " + HighresGraphicReplace.FORCE_HIGHRES + ", choices shown " + choices.active + ", level '" + Application.loadedLevelName + "'");
+		EngineLoop.Run(0.1f);
+		Console.WriteLine("0.1 s later: level '" + Application.loadedLevelName + "'");
 	}
 }

@@ -10,7 +10,7 @@ public static class Scene
 {
 	public static TextureManager textureManager;
 	public static HudManager hud;
-	public static GameObject startupGraphics, minigame, credits, characterSelect;
+	public static GameObject logo, startupGraphics, minigame, credits, characterSelect;
 
 	/// <summary>Adds a component with its fields set before it wakes, as a scene's saved values are.</summary>
 	public static T Add<T>(GameObject go, Action<T> set = null) where T : Component
@@ -70,7 +70,7 @@ public static class Scene
 		Add<Player>(player, p => p.drillChains = chain);
 
 		startupGraphics = Make("StartupGraphics");
-		Make("Logo", startupGraphics.transform);
+		logo = Make("Logo", startupGraphics.transform);
 		startupGraphics.AddComponent<StartupGraphics>();
 		minigame = Make("Minigame");
 		minigame.AddComponent<Minigame>();
@@ -96,5 +96,38 @@ public static class Scene
 		foreach (MonoBehaviour s in hud.screens)
 			if (s.gameObject.active) return s.GetType().Name;
 		return "none";
+	}
+
+	/// <summary>The graphics select screen: its script on the main camera and the SD and HD choices.</summary>
+	public static GameObject BuildGraphicSelect()
+	{
+		EngineLoop.Clear();
+		Application.loadedLevelName = "graphic_select";
+		GameObject choices = Make("Choices");
+		foreach (string choice in new[] { "SD", "HD" })
+			Make(choice, choices.transform, choice == "SD" ? -50 : 50).AddComponent<BoxCollider>().size = new Vector3(40, 40, 40);
+		GameObject camera = Make("MainCamera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>().enabled = false;
+		Add<GraphicSelect>(camera, g => g.allObjects = choices);
+		EngineLoop.Step();
+		return choices;
+	}
+
+	/// <summary>The screen point that an orthographic camera of size 100 at the origin shows at world x, y.</summary>
+	public static Vector3 ScreenPoint(float x, float y)
+	{
+		float aspect = (float)Screen.width / Screen.height;
+		return new Vector3((x / (200 * aspect) + 0.5f) * Screen.width, (y / 200 + 0.5f) * Screen.height, 0);
+	}
+
+	/// <summary>Presses at the point for a frame and lets go in the next.</summary>
+	public static void Tap(Vector3 screenPoint)
+	{
+		Input.mousePosition = screenPoint;
+		Input.mouseHeld = true;
+		EngineLoop.Step();
+		Input.mouseHeld = false;
+		EngineLoop.Step();
 	}
 }

@@ -59,6 +59,7 @@ public class TMTest : MonoBehaviour {
 			TextureManager.Unload(MaterialIndex.VEHICLES);
 			TextureManager.Unload(MaterialIndex.VEHICLES_COLORIZED);
 			TextureManager.Unload(MaterialIndex.SHOP_ICONS);
+			TextureManager.Unload(MaterialIndex.SHOP_ICONS_DOUBLE);
 			TextureManager.Unload(MaterialIndex.BLACKBARS);
 			TextureManager.Unload(MaterialIndex.SCORE_SCREEN);
 			TextureManager.Unload(MaterialIndex.MAGNET_ANIMATION);
