@@ -22,11 +22,23 @@ public static class Program
 		case "achievements": AchievementsJob(Options(args)); break;
 		case "gold": GoldJob(Options(args)); break;
 		case "analytics": AnalyticsJob(args); break;
+		case "booster": BoosterJob(Options(args)); break;
+		case "special": SpecialJob(Options(args)); break;
+		case "bullet": BulletJob(Options(args)); break;
+		case "track": TrackJob(args); break;
+		case "gold-cluster": GoldClusterJob(args); break;
+		case "gold-wave": GoldWaveJob(Options(args)); break;
+		case "blob": BlobJob(Options(args)); break;
+		case "boost-anim": BoostAnimJob(Options(args)); break;
+		case "bouncy": BouncyJob(Options(args)); break;
+		case "autodestruct": AutoDestructJob(Options(args)); break;
 		default:
 			Console.WriteLine("jobs: start | global | states [STATE|autostart ...] | textures [SLOT] | tmtest [LOAD|UNLOAD ...]");
 			Console.WriteLine("  | startup-graphics | graphic-select [SD|HD|none]");
 			Console.WriteLine("  | achievements [signedin=true distance= gold= worms= motherhits= wagon= totaldistance= totalgold= pillars= nearmiss= played=]");
 			Console.WriteLine("  | gold [add=N frames=N doubler=true] | analytics PAGE [CATEGORY ACTION [LABEL VALUE]] [account=ID domain=HOST]");
+			Console.WriteLine("  | booster [poolsize=N y=N] | special [y=N] | bullet [health=N y=N paused=true] | track [TYPE ...] | gold-cluster [NAME ...]");
+			Console.WriteLine("  | gold-wave [nuggets=N offset=N] | blob [points=N min=N max=N | init=true] | boost-anim [x=N y=N] | bouncy [count=N] | autodestruct [time=N]");
 			return 1;
 		}
 		return 0;
@@ -192,5 +204,188 @@ public static class Program
 		else
 			GoogleAnalyticsHelper.LogPage(page);
 		Console.WriteLine(WWW.requests.Count == 0 ? "no request" : "request kept by WWW: " + WWW.requests[0]);
+	}
+
+	static float Number(System.Collections.Generic.Dictionary<string, string> o, string key, float otherwise) { return o.ContainsKey(key) ? float.Parse(o[key]) : otherwise; }
+
+	static void BoosterJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		Scene.BuildPlay((int)Number(o, "poolsize", 3));
+		Console.WriteLine("pool: " + Scene.Named("Booster(Clone)").Count + " copies, init instance left " + Scene.Named("Booster").Count + ", Preloader.ready " + Preloader.ready);
+		float y = Number(o, "y", -70);
+		GameObject booster = Booster.Create(new Vector3(0, y, 0), Quaternion.identity);
+		Console.WriteLine("created at " + booster.transform.position + ", shown " + booster.active + "; drill chain links at y -20, -40, -60");
+		EngineLoop.Steps(3);
+		Console.WriteLine("3 frames later: booster shown " + booster.active + ", player boost left " + Player.Singleton.boostLeft.ToString("0.00")
+			+ ", sounds played " + Scene.sound.played.Count + ", burst at " + Scene.Named("BoostPickupAnim")[0].transform.position);
+		for (int i = 0; i < 2; i++) Booster.Create(new Vector3(0, 1000, 0), Quaternion.identity);
+		Console.WriteLine("two far away created: shown " + Scene.Named("Booster(Clone)").FindAll(g => g.active).Count);
+		PoolManager.resetPools();
+		Console.WriteLine("after resetPools: shown " + Scene.Named("Booster(Clone)").FindAll(g => g.active).Count);
+	}
+
+	static void SpecialJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		Scene.BuildStart();
+		GameObject special = Scene.Make("Special", null, 0, Number(o, "y", -100));
+		special.AddComponent<Special>();
+		Console.WriteLine("special at " + special.transform.position + "; drill chain links at y -20, -40, -60");
+		EngineLoop.Step();
+		Console.WriteLine("a frame later: player picked up special " + Player.Singleton.specialPickedUp + ", ground special " + Ground.special + ", special left " + (special != null));
+	}
+
+	static void BulletJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		Scene.BuildPlay();
+		Console.WriteLine("pool: " + Scene.Named("Bullet(Clone)").Count + " bullets, init instance left " + Scene.Named("Bullets").Count);
+		BlobShape blob = Scene.MakeBlob(0, -200, b => { b.health = (int)Number(o, "health", 5); b.Initialize(new BlackRockShapes { numberOfPoints = 6, minimumDistance = 25, maximumDistance = 75 }); });
+		EngineLoop.Step();
+		Console.WriteLine("rock blob at " + blob.transform.position + ", health " + blob.health + ", collider " + blob.collider.bounds.min + " to " + blob.collider.bounds.max);
+		PauseManager.Paused = o.ContainsKey("paused") && o["paused"] == "true";
+		for (int shot = 1; shot <= 3; shot++)
+		{
+			GameObject bullet = Bullet.Create(new Vector3(0, Number(o, "y", -100), 10), Quaternion.identity);
+			float start = Time.time;
+			while (bullet.active && Time.time - start < 1.5f) EngineLoop.Step();
+			Console.WriteLine("shot " + shot + ": bullet " + (bullet.active ? "still out" : "back in the pool") + " after " + (Time.time - start).ToString("0.00") + " s at " + bullet.transform.position
+				+ ", blob " + (blob == null ? "destroyed" : "health " + blob.health));
+		}
+	}
+
+	static void TrackJob(string[] args)
+	{
+		Scene.BuildPlay();
+		Scene.AddTrackPool();
+		Console.WriteLine("pool filled: " + Scene.Named("TrackSection(Clone)").Count + " sections, Preloader.ready " + Preloader.ready);
+		TrackPiece[] types = Array.ConvertAll(args.Length > 1 ? args[1..] : new[] { "LEFT_MIDDLE", "TRIPLE", "MIDDLE_RIGHT" }, t => (TrackPiece)Enum.Parse(typeof(TrackPiece), t));
+		for (int i = 0; i < types.Length; i++)
+		{
+			TrackSection ts = TrackSection.Create(types[i]);
+			if (ts == null) { Console.WriteLine(types[i] + ": pool empty, Create gave null"); continue; }
+			ts.T.position = new Vector3(0, -100 * i, 0);
+			ts.SetPrevious(i > 0 ? types[i - 1] : TrackPiece.NONE);
+			ts.SetNext(i < types.Length - 1 ? types[i + 1] : TrackPiece.NONE);
+			string shown = "";
+			foreach (GameObject lane in new[] { ts.left, ts.middle, ts.right })
+				if (lane.active) shown += " " + lane.name + "(start cap " + ts.starts[Array.IndexOf(new[] { ts.left, ts.middle, ts.right }, lane)].active + ", end cap " + ts.endings[Array.IndexOf(new[] { ts.left, ts.middle, ts.right }, lane)].active + ")";
+			Console.WriteLine(types[i] + " at y " + ts.T.position.y + ":" + shown);
+		}
+		TrackSection found = TrackSection.TrackSectionsAtHeight(-130);
+		Console.WriteLine("section at height -130: " + (found == null ? "none" : found.sectionType + " at y " + found.T.position.y));
+		if (found != null) TrackSection.DeactivateTrack(found);
+		Console.WriteLine("after DeactivateTrack: section at height -130: " + (TrackSection.TrackSectionsAtHeight(-130) == null ? "none" : "still there") + ", shown " + Scene.Named("TrackSection(Clone)").FindAll(g => g.active).Count);
+		TrackSection.Reset();
+		Console.WriteLine("after Reset: shown " + Scene.Named("TrackSection(Clone)").FindAll(g => g.active).Count);
+	}
+
+	static void GoldClusterJob(string[] args)
+	{
+		Scene.BuildPlay();
+		Console.WriteLine("clusters parked: " + EngineLoop.objects.FindAll(g => g.GetComponent<GoldCluster>() != null && !g.isAsset && !g.destroyed).Count + ", Preloader.ready " + Preloader.ready);
+		string[] names = args.Length > 1 ? args[1..] : new[] { "GD", "GD" };
+		for (int i = 0; i < names.Length; i++)
+		{
+			string name = names[i];
+			GameObject cluster = GoldCluster.Create(name);
+			cluster.transform.position = new Vector3(0, -300 * (i + 1), 0);
+			EngineLoop.Step();
+			cluster.GetComponent<GoldCluster>().Activate();
+			Console.WriteLine(name + ": copies " + Scene.Named(name).Count + ", markers left " + cluster.transform.childCount + ", pickups under Level at "
+				+ string.Join(" ", Scene.Named("Pickup(Clone)").ConvertAll(p => p.transform.position.ToString())));
+		}
+		GoldCluster.Reset();
+		Console.WriteLine("after Reset: clusters shown " + EngineLoop.objects.FindAll(g => g.GetComponent<GoldCluster>() != null && g.Live).Count);
+		GameObject ui = Scene.Make("GoldClusterUI", null, 50, 50);
+		for (int i = 0; i < 3; i++) Scene.Make("Nugget", ui.transform, 15 * i, 0);
+		ui.AddComponent<GoldClusterUI>();
+		EngineLoop.DrawGizmos();
+		Console.WriteLine("GoldClusterUI gizmos: " + string.Join(" ", Gizmos.drawn.ConvertAll(r => "(" + r.x + ", " + r.y + ", " + r.width + "x" + r.height + ")")));
+	}
+
+	static void GoldWaveJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		Scene.BuildPlay();
+		GameObject wave = Scene.Make("GoldWave");
+		wave.AddComponent<GoldCluster>();
+		Scene.Add<GoldWave>(wave, w => { w.GoldNugget = Resources.Load("Prefabs/Pickup"); w.numberOfNuggets = (int)Number(o, "nuggets", 5); w.waveOffset = Number(o, "offset", 0); });
+		EngineLoop.Step();
+		Console.WriteLine("wave size " + wave.GetComponent<GoldCluster>().Size + ", nuggets at:");
+		foreach (Transform nugget in wave.transform) Console.WriteLine("  " + nugget.localPosition);
+	}
+
+	static void BlobJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		Scene.BuildStart();
+		bool init = o.ContainsKey("init") && o["init"] == "true";
+		BlackRockShapes shape = new BlackRockShapes { numberOfPoints = (int)Number(o, "points", 6), minimumDistance = Number(o, "min", 25), maximumDistance = Number(o, "max", 75) };
+		BlobShape blob = Scene.MakeBlob(0, -200, b => { if (init) b.init = true; else b.Initialize(shape); });
+		EngineLoop.Step();
+		Mesh mesh = blob.GetComponent<MeshFilter>().sharedMesh, edge = blob.curve.GetComponent<MeshFilter>().sharedMesh;
+		Console.WriteLine("blob at " + blob.transform.position + ": " + mesh.vertices.Length + " vertices, " + mesh.triangles.Length / 3 + " triangles, largest radius " + blob.highestDistance.ToString("0.0")
+			+ ", collider shares the mesh " + ReferenceEquals(blob.GetComponent<MeshCollider>().sharedMesh, mesh));
+		Console.WriteLine("BlobCurve edge: " + edge.vertices.Length + " vertices, " + edge.triangles.Length / 3 + " triangles");
+		blob.Damage(1);
+		EngineLoop.Step();
+		Console.WriteLine("Damage(1) with health 1: blob " + (blob == null ? "destroyed" : "left"));
+		if (init)
+		{
+			blob = Scene.MakeBlob(0, 0, b => b.init = true);
+			EngineLoop.Run(1);
+			Console.WriteLine("a second blob with init set, one second later: " + (blob == null ? "destroyed" : "left"));
+		}
+	}
+
+	static void BoostAnimJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		Scene.BuildPlay();
+		GameObject burst = Scene.Named("BoostPickupAnim")[0];
+		PackedSprite circle = burst.GetComponent<BoostPickupAnim>().circle, lines = burst.GetComponent<BoostPickupAnim>().lines;
+		for (int spawn = 1; spawn <= 2; spawn++)
+		{
+			BoostPickupAnim.Spawn(new Vector3(Number(o, "x", 30), Number(o, "y", 40), 0));
+			Console.WriteLine("Spawn " + spawn + ": at " + burst.transform.position + ", shown " + circle.renderer.enabled + ", size " + circle.width);
+			for (int frame = 0; frame < 40; frame += 10)
+			{
+				EngineLoop.Steps(10);
+				Console.WriteLine("  +" + (frame + 10) + " frames: circle " + circle.width.ToString("0.0") + " alpha " + circle.color.a.ToString("0.00") + ", lines " + lines.width.ToString("0.0")
+					+ " turned " + (Math.Atan2(-lines.transform.up.x, lines.transform.up.y) * 180 / Math.PI).ToString("0") + ", shown " + circle.renderer.enabled);
+			}
+		}
+	}
+
+	static void BouncyJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		Scene.BuildPlay();
+		Scene.AddBouncyIcon();
+		string[] names = { "gold", "boost", "magnet" };
+		for (int i = 0; i < (int)Number(o, "count", 2); i++)
+		{
+			BouncyIcon.Create(names[i % names.Length]);
+			Console.WriteLine("Create(" + names[i % names.Length] + "): icons " + Icons().Count + ", busy " + Busy());
+		}
+		EngineLoop.Run(1);
+		foreach (GameObject icon in Icons())
+			Console.WriteLine("  after 1 s: " + icon.GetComponentInChildren<PackedSprite>().CurAnimIndex + " at " + icon.transform.position + ", alpha " + icon.GetComponentInChildren<PackedSprite>().color.a.ToString("0.00"));
+		EngineLoop.Run(1.1f);
+		Console.WriteLine("after 2.1 s: busy " + Busy());
+		BouncyIcon.Create("gold");
+		Console.WriteLine("Create(gold) again: icons " + Icons().Count + ", busy " + Busy());
+	}
+
+	static System.Collections.Generic.List<GameObject> Icons() { return EngineLoop.objects.FindAll(g => !g.isAsset && !g.destroyed && g.GetComponent<BouncyIcon>() != null); }
+
+	static int Busy() { return Icons().FindAll(g => !g.GetComponent<BouncyIcon>().ready).Count; }
+
+	static void AutoDestructJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		Scene.BuildStart();
+		Preloader.ready = false;
+		GameObject effect = new GameObject("Effect");
+		Scene.Add<AutoDestruct>(effect, a => a.time = Number(o, "time", 0.5f));
+		EngineLoop.Step();
+		Console.WriteLine("started: Preloader.ready " + Preloader.ready);
+		float start = Time.time;
+		while (effect != null && Time.time < 5) EngineLoop.Step();
+		Console.WriteLine("destroyed after " + (Time.time - start).ToString("0.00") + " s more");
 	}
 }

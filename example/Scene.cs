@@ -11,6 +11,7 @@ public static class Scene
 	public static TextureManager textureManager;
 	public static HudManager hud;
 	public static GameObject logo, startupGraphics, minigame, credits, characterSelect;
+	public static AudioSource sound;
 
 	/// <summary>Adds a component with its fields set before it wakes, as a scene's saved values are.</summary>
 	public static T Add<T>(GameObject go, Action<T> set = null) where T : Component
@@ -50,7 +51,7 @@ public static class Scene
 		textureManager = Add<TextureManager>(new GameObject("TextureManager"), t => { t.materials = materials; t.textureNames = TextureNames(); });
 		new GameObject("BlackScreen").AddComponent<BlackScreen>();
 		new GameObject("GameState").AddComponent<GameState>();
-		new GameObject("SFX").AddComponent<SFX>();
+		sound = new GameObject("SFX").AddComponent<SFX>().GetComponent<AudioSource>();
 		new GameObject("Level").AddComponent<Level>();
 		Make("MainCamera").AddComponent<Camera>().gameObject.tag = "MainCamera";
 
@@ -129,5 +130,92 @@ public static class Scene
 		EngineLoop.Step();
 		Input.mouseHeld = false;
 		EngineLoop.Step();
+	}
+
+	/// <summary>The objects with this name that are in the scene, shown or hidden.</summary>
+	public static List<GameObject> Named(string name)
+	{
+		return EngineLoop.objects.FindAll(g => g.name == name && !g.destroyed && !g.isAsset);
+	}
+
+	/// <summary>A booster with its bobbing sprite, as the booster prefab and the pool's init instance are.</summary>
+	public static Booster MakeBooster(bool asset, Action<Booster> set = null)
+	{
+		GameObject go = Make("Booster", null, 0, 0, asset);
+		Transform sprite = Make("Sprite", go.transform, 0, 0, asset).transform;
+		return Add<Booster>(go, b => { b.sprite = sprite; b.floatSpeed = 4; b.floatDistance = 3; if (set != null) set(b); });
+	}
+
+	/// <summary>A track section with its left, middle and right lanes, each with a start cap above and an end cap below.</summary>
+	public static TrackSection MakeTrackSection(bool asset)
+	{
+		GameObject go = Make("TrackSection", null, 0, 0, asset);
+		GameObject[] lanes = new GameObject[3], starts = new GameObject[3], endings = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			lanes[i] = Make(new[] { "Left", "Middle", "Right" }[i], go.transform, 40 * (i - 1), 0, asset);
+			starts[i] = Make("Start", lanes[i].transform, 0, 50, asset);
+			endings[i] = Make("End", lanes[i].transform, 0, -50, asset);
+		}
+		return Add<TrackSection>(go, t => { t.left = lanes[0]; t.middle = lanes[1]; t.right = lanes[2]; t.starts = starts; t.endings = endings; });
+	}
+
+	/// <summary>A rock blob on layer 16 with its BlobCurve edge; set runs before it wakes.</summary>
+	public static BlobShape MakeBlob(float x, float y, Action<BlobShape> set)
+	{
+		GameObject go = Make("Blob", null, x, y);
+		go.layer = 16;
+		BlobCurve curve = Make("BlobCurve", go.transform).AddComponent<BlobCurve>();
+		return Add<BlobShape>(go, b => { b.curve = curve; set(b); });
+	}
+
+	/// <summary>
+	/// The start scene with the play objects: the prefabs that Resources holds (pickup, bullet, bouncy
+	/// icon and each named gold cluster with three nugget markers), the booster, bullet and gold
+	/// cluster pools' init instances and the boost burst.
+	/// </summary>
+	public static void BuildPlay(int boosters = 3)
+	{
+		BuildStart();
+		Resources.Add("Prefabs/Pickup", Make("Pickup", null, 0, 0, true).AddComponent<Pickup>().gameObject);
+		Resources.Add("Prefabs/Bullet", Make("Bullet", null, 0, 0, true).AddComponent<Bullet>().gameObject);
+		GameObject icon = Make("BouncyIcon", null, 0, 0, true);
+		icon.AddComponent<Rigidbody>();
+		icon.AddComponent<BoxCollider>().size = new Vector3(20, 20, 20);
+		Make("Sprite", icon.transform, 0, 0, true).AddComponent<PackedSprite>().animations = new[] { "gold", "boost", "magnet" };
+		icon.AddComponent<BouncyIcon>();
+		Resources.Add("Prefabs/BouncyIcon", icon);
+		foreach (string name in (string[])typeof(GoldCluster).GetField("goldClusterNames", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
+		{
+			GameObject cluster = Make(name, null, 0, 0, true);
+			for (int i = 0; i < 3; i++) Make("Nugget", cluster.transform, 20 * i - 20, 10 * i, true);
+			Resources.Add("GoldClusters/" + name, cluster.AddComponent<GoldCluster>().gameObject);
+		}
+
+		Booster booster = MakeBooster(true);
+		MakeBooster(false, b => { b.init = true; b.poolSize = boosters; b.prefab = booster.gameObject; });
+		Add<Bullet>(Make("Bullets"), b => b.init = true);
+		Add<GoldCluster>(Make("GoldClusters"), g => g.selfInit = true);
+		GameObject burst = Make("BoostPickupAnim");
+		PackedSprite circle = Make("Circle", burst.transform).AddComponent<PackedSprite>(), lines = Make("Lines", burst.transform).AddComponent<PackedSprite>();
+		Add<BoostPickupAnim>(burst, a => { a.circle = circle; a.lines = lines; });
+		EngineLoop.Step();
+	}
+
+	/// <summary>
+	/// The track pool's init instance. Its pool and the bouncy icons' list are static and outlive a
+	/// scene, so a run adds each once.
+	/// </summary>
+	public static void AddTrackPool()
+	{
+		TrackSection track = MakeTrackSection(true);
+		Add<TrackSection>(Make("TrackSections"), t => { t.selfInit = true; t.trackSectionPrefabs = new List<UnityEngine.Object> { track.gameObject }; });
+		EngineLoop.Step();
+	}
+
+	/// <summary>The bouncy icon the scene holds, a copy of the prefab.</summary>
+	public static void AddBouncyIcon()
+	{
+		UnityEngine.Object.Instantiate(Resources.Load("Prefabs/BouncyIcon")).name = "BouncyIcon";
 	}
 }

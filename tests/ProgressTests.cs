@@ -152,7 +152,7 @@ public class ProgressTests
 		Assert.Contains("utmhn=game.example", url);
 		Assert.Contains("utmp=Menu", url);
 		if (utme == null) Assert.DoesNotContain("utme=", url);
-		else Assert.Contains("&" + utme, url + "&");
+		else Assert.Contains(utme + "&", url + "&");
 		Assert.Equal(utme != null, url.Contains("utmt=event"));
 	}
 
