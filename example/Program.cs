@@ -32,6 +32,11 @@ public static class Program
 		case "boost-anim": BoostAnimJob(Options(args)); break;
 		case "bouncy": BouncyJob(Options(args)); break;
 		case "autodestruct": AutoDestructJob(Options(args)); break;
+		case "consumables": ConsumablesJob(Options(args)); break;
+		case "wrap": WrapJob(args); break;
+		case "timers": TimersJob(Options(args)); break;
+		case "specialinfo": SpecialInfoJob(Options(args)); break;
+		case "animation": AnimationJob(Options(args)); break;
 		default:
 			Console.WriteLine("jobs: start | global | states [STATE|autostart ...] | textures [SLOT] | tmtest [LOAD|UNLOAD ...]");
 			Console.WriteLine("  | startup-graphics | graphic-select [SD|HD|none]");
@@ -39,6 +44,8 @@ public static class Program
 			Console.WriteLine("  | gold [add=N frames=N doubler=true] | analytics PAGE [CATEGORY ACTION [LABEL VALUE]] [account=ID domain=HOST]");
 			Console.WriteLine("  | booster [poolsize=N y=N] | special [y=N] | bullet [health=N y=N paused=true] | track [TYPE ...] | gold-cluster [NAME ...]");
 			Console.WriteLine("  | gold-wave [nuggets=N offset=N] | blob [points=N min=N max=N | init=true] | boost-anim [x=N y=N] | bouncy [count=N] | autodestruct [time=N]");
+			Console.WriteLine("  | consumables [headstart=N super_headstart=N resurrection=N magnet=N tap=NAME|none pause=true] | wrap [WIDTH TEXT...]");
+			Console.WriteLine("  | timers [once=N loop=N seconds=N] | specialinfo [file=NAME overwrite=true] | animation [anim=NAME]");
 			return 1;
 		}
 		return 0;
@@ -387,5 +394,103 @@ public static class Program
 		float start = Time.time;
 		while (effect != null && Time.time < 5) EngineLoop.Step();
 		Console.WriteLine("destroyed after " + (Time.time - start).ToString("0.00") + " s more");
+	}
+
+	static void ConsumablesJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		Scene.BuildStart();
+		StartupConsumables consumables = Scene.AddConsumables();
+		foreach (string name in new[] { "headstart", "super_headstart", "resurrection", "magnet" })
+			if (Number(o, name) > 0) { Cloud.SetInt(name, (int)Number(o, name)); StartupConsumables.AddConsumable(name); }
+		if (StartupConsumables.activeIcons == 0) { Cloud.SetInt("headstart", 1); StartupConsumables.AddConsumable("headstart"); }
+		foreach (ConsumableButton b in consumables.icons)
+			if (b.gameObject.active) Console.WriteLine("icon " + b.icon.gameObject.name + " at " + b.transform.position + ", count " + b.text.text);
+		Ground.skipDistance = 0;
+		if (o.ContainsKey("tap"))
+		{
+			ConsumableButton hit = Array.Find(consumables.icons, b => b.gameObject.active && b.icon.gameObject.name == o["tap"]);
+			Vector3 at = hit != null ? hit.transform.position : new Vector3(0, 80, 0);
+			Scene.Tap(Scene.ScreenPoint(at.x, at.y));
+			Console.WriteLine("tapped " + o["tap"] + " at (" + at.x + ", " + at.y + "): head start " + Ground.skipDistance + ", resurrection " + Player.Singleton.resurrection
+				+ ", magnet " + Player.Singleton.magnet + ", icons shown " + StartupConsumables.activeIcons);
+		}
+		PauseManager.Paused = o.ContainsKey("pause") && o["pause"] == "true";
+		for (int i = 0; i < 4; i++)
+		{
+			EngineLoop.Run(i == 0 ? 2.5f : 0.25f);
+			Console.WriteLine((PauseManager.Paused ? "paused, " : "") + Time.time.ToString("0.00") + " s: icons shown " + StartupConsumables.activeIcons
+				+ (StartupConsumables.activeIcons > 0 ? ", first at y " + consumables.icons[0].transform.position.y.ToString("0.0") : ""));
+		}
+		PauseManager.Paused = false;
+	}
+
+	static void WrapJob(string[] args)
+	{
+		float width = args.Length > 1 ? float.Parse(args[1]) : 20;
+		string text = args.Length > 2 ? string.Join(" ", args[2..]) : "Drill down through the rock and collect all the gold you can find";
+		TextMesh mesh = new GameObject("Text").AddComponent<TextMesh>();
+		mesh.gameObject.active = false;
+		TextSize size = new TextSize(mesh);
+		StringUtils.SetTextWordWrapped(mesh, size, text, width);
+		Console.WriteLine("wrapped at width " + width + " (text object left hidden: " + !mesh.gameObject.active + "):");
+		foreach (string line in mesh.text.Split('\n')) Console.WriteLine("  |" + line + "| width " + size.GetTextWidth(line));
+	}
+
+	static void TimersJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		EngineLoop.Clear();
+		float seconds = Number(o, "seconds", 2);
+		Timer once = TimerManager.Create(() => Console.WriteLine(Time.time.ToString("0.00") + " s: one-shot timer fired"), Number(o, "once", 1), Number(o, "once", 1), true, false);
+		Timer loop = TimerManager.Create(() => Console.WriteLine(Time.time.ToString("0.00") + " s: looping timer fired"), Number(o, "loop", 0.5f), Number(o, "loop", 0.5f), true, true);
+		Console.WriteLine("TimerManager created: " + Scene.Named("TimerManager").Count);
+		EngineLoop.Run(seconds);
+		loop.Pause();
+		Console.WriteLine(Time.time.ToString("0.00") + " s: looping timer paused for 1 s");
+		EngineLoop.Run(1);
+		loop.Continue();
+		Console.WriteLine(Time.time.ToString("0.00") + " s: continued");
+		EngineLoop.Run(seconds);
+		loop.Stop();
+		Console.WriteLine(Time.time.ToString("0.00") + " s: looping timer stopped; one-shot running " + once.Running + ", looping running " + loop.Running);
+		EngineLoop.Run(seconds);
+		Console.WriteLine(Time.time.ToString("0.00") + " s: done");
+	}
+
+	static void SpecialInfoJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		EngineLoop.Clear();
+		string file = o.ContainsKey("file") ? o["file"] : "specialevents";
+		System.IO.Directory.CreateDirectory(Application.streamingAssetsPath + "/SpecialInfo");
+		SpecialInfoEditor editor = new GameObject("SpecialInfoEditor").AddComponent<SpecialInfoEditor>();
+		editor.specialInfo = new[] {
+			new SpecialInfo { name = "Gold rush", mode = SpecialMode.GOLD, triggerDistance = 1000, length = 300, obstacles = false },
+			new SpecialInfo { name = "Speed run", mode = SpecialMode.BOOST, triggerDistance = 2500, length = 500, obstacles = true, obstacleChance = 0.25f } };
+		Console.WriteLine("saving to " + Application.streamingAssetsPath + "/SpecialInfo/" + file + ".txt");
+		editor.Save(file, o.ContainsKey("overwrite") && o["overwrite"] == "true");
+		editor.Clear(true);
+		Console.WriteLine("cleared: settings " + (editor.specialInfo == null ? "none" : "" + editor.specialInfo.Length) + ", autosave written " + System.IO.File.Exists(Application.streamingAssetsPath + "/SpecialInfo/autosave.txt"));
+		editor.Load(file);
+		foreach (SpecialInfo s in editor.specialInfo)
+			Console.WriteLine("loaded: " + s.name + ", " + s.mode + ", at " + s.triggerDistance + " for " + s.length + ", obstacles " + s.obstacles + " (" + s.obstacleChance + ")");
+		using (System.IO.FileStream other = System.IO.File.Create(Application.streamingAssetsPath + "/SpecialInfo/other.txt"))
+			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(other, new System.Collections.Generic.List<string> { "not a setting" });
+		Console.WriteLine("loading other.txt, which holds a list of strings:");
+		editor.Load("other");
+		Console.WriteLine("settings kept: " + editor.specialInfo.Length);
+	}
+
+	static void AnimationJob(System.Collections.Generic.Dictionary<string, string> o)
+	{
+		EngineLoop.Clear();
+		GameObject go = new GameObject("Sprite");
+		PackedSprite sprite = go.AddComponent<PackedSprite>();
+		sprite.animations = new[] { "idle", "drill", "boost" };
+		go.AddComponent<AnimationTest>().sprite = sprite;
+		go.GetComponent<AnimationTest>().anim = o.ContainsKey("anim") ? o["anim"] : "drill";
+		EngineLoop.Step();
+		Console.WriteLine("GUI: " + string.Join(" ", GUILayout.shown));
+		GUILayout.Click("Play");
+		EngineLoop.Step();
+		Console.WriteLine("clicked Play (" + go.GetComponent<AnimationTest>().anim + "), GUI: " + string.Join(" ", GUILayout.shown));
 	}
 }

@@ -218,4 +218,26 @@ public static class Scene
 	{
 		UnityEngine.Object.Instantiate(Resources.Load("Prefabs/BouncyIcon")).name = "BouncyIcon";
 	}
+
+	/// <summary>The start-of-run consumables under the HUD: three buttons, each an icon sprite with a collider on layer 17 and a count text.</summary>
+	public static StartupConsumables AddConsumables()
+	{
+		StartupConsumables.activeIcons = 0;
+		GameObject go = Make("StartupConsumables", hud.transform);
+		ConsumableButton[] buttons = new ConsumableButton[3];
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			GameObject b = Make("Consumable" + i, go.transform);
+			GameObject icon = Make("Icon", b.transform);
+			icon.layer = 17;
+			icon.AddComponent<BoxCollider>().size = new Vector3(40, 40, 40);
+			PackedSprite sprite = icon.AddComponent<PackedSprite>();
+			sprite.animations = new[] { "headstart", "super_headstart", "resurrection", "magnet" };
+			TextMesh count = Make("Count", b.transform, 0, -25).AddComponent<TextMesh>();
+			buttons[i] = Add<ConsumableButton>(b, c => { c.icon = sprite; c.text = count; c.additionals = new Transform[0]; });
+		}
+		StartupConsumables consumables = Add<StartupConsumables>(go, s => s.icons = buttons);
+		EngineLoop.Step();
+		return consumables;
+	}
 }
