@@ -3,6 +3,7 @@
  * frames and prints what the game does. The first argument names the job; the rest is its input.
  */
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class Program
@@ -145,20 +146,22 @@ public static class Program
 	}
 
 	/// <summary>The job's name=value inputs.</summary>
-	static System.Collections.Generic.Dictionary<string, string> Options(string[] args)
+	static Dictionary<string, string> Options(string[] args)
 	{
-		System.Collections.Generic.Dictionary<string, string> o = new System.Collections.Generic.Dictionary<string, string>();
+		Dictionary<string, string> o = new Dictionary<string, string>();
 		for (int i = 1; i < args.Length; i++)
 			if (args[i].Contains('=')) o[args[i].Split('=')[0]] = args[i].Split('=')[1];
 		return o;
 	}
 
-	static float Number(System.Collections.Generic.Dictionary<string, string> o, string key) { return o.ContainsKey(key) ? float.Parse(o[key]) : 0; }
+	static float Number(Dictionary<string, string> o, string key, float otherwise = 0) { return o.ContainsKey(key) ? float.Parse(o[key]) : otherwise; }
 
-	static void AchievementsJob(System.Collections.Generic.Dictionary<string, string> o)
+	static bool Flag(Dictionary<string, string> o, string key) { return o.ContainsKey(key) && o[key] == "true"; }
+
+	static void AchievementsJob(Dictionary<string, string> o)
 	{
 		Scene.BuildStart();
-		PlayGameServices.signedIn = o.ContainsKey("signedin") && o["signedin"] == "true";
+		PlayGameServices.signedIn = Flag(o, "signedin");
 		ObjectiveData run = ObjectiveData.currentRun, totals = ObjectiveData.runningTotals;
 		run.distanceReached = Number(o, "distance");
 		run.goldCollected = (int)Number(o, "gold");
@@ -184,7 +187,7 @@ public static class Program
 		Console.WriteLine("scores submitted: " + string.Join(" ", PlayGameServices.scores) + "; lists shown " + PlayGameServices.listsShown + ", signed in now " + PlayGameServices.isSignedIn());
 	}
 
-	static void GoldJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void GoldJob(Dictionary<string, string> o)
 	{
 		Scene.BuildStart();
 		if (o.ContainsKey("doubler")) Cloud.SetInt("golddoubler", 1);
@@ -201,7 +204,7 @@ public static class Program
 
 	static void AnalyticsJob(string[] args)
 	{
-		System.Collections.Generic.Dictionary<string, string> o = Options(args);
+		Dictionary<string, string> o = Options(args);
 		string[] a = Array.FindAll(args, x => !x.Contains('='));
 		if (o.ContainsKey("account") || o.ContainsKey("domain"))
 			GoogleAnalyticsHelper.Settings(o.ContainsKey("account") ? o["account"] : "UA-XXXXXXXX-X", o.ContainsKey("domain") ? o["domain"] : "");
@@ -213,9 +216,7 @@ public static class Program
 		Console.WriteLine(WWW.requests.Count == 0 ? "no request" : "request kept by WWW: " + WWW.requests[0]);
 	}
 
-	static float Number(System.Collections.Generic.Dictionary<string, string> o, string key, float otherwise) { return o.ContainsKey(key) ? float.Parse(o[key]) : otherwise; }
-
-	static void BoosterJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void BoosterJob(Dictionary<string, string> o)
 	{
 		Scene.BuildPlay((int)Number(o, "poolsize", 3));
 		Console.WriteLine("pool: " + Scene.Named("Booster(Clone)").Count + " copies, init instance left " + Scene.Named("Booster").Count + ", Preloader.ready " + Preloader.ready);
@@ -226,12 +227,12 @@ public static class Program
 		Console.WriteLine("3 frames later: booster shown " + booster.active + ", player boost left " + Player.Singleton.boostLeft.ToString("0.00")
 			+ ", sounds played " + Scene.sound.played.Count + ", burst at " + Scene.Named("BoostPickupAnim")[0].transform.position);
 		for (int i = 0; i < 2; i++) Booster.Create(new Vector3(0, 1000, 0), Quaternion.identity);
-		Console.WriteLine("two far away created: shown " + Scene.Named("Booster(Clone)").FindAll(g => g.active).Count);
+		Console.WriteLine("two far away created: shown " + Scene.Shown("Booster(Clone)"));
 		PoolManager.resetPools();
-		Console.WriteLine("after resetPools: shown " + Scene.Named("Booster(Clone)").FindAll(g => g.active).Count);
+		Console.WriteLine("after resetPools: shown " + Scene.Shown("Booster(Clone)"));
 	}
 
-	static void SpecialJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void SpecialJob(Dictionary<string, string> o)
 	{
 		Scene.BuildStart();
 		GameObject special = Scene.Make("Special", null, 0, Number(o, "y", -100));
@@ -241,14 +242,14 @@ public static class Program
 		Console.WriteLine("a frame later: player picked up special " + Player.Singleton.specialPickedUp + ", ground special " + Ground.special + ", special left " + (special != null));
 	}
 
-	static void BulletJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void BulletJob(Dictionary<string, string> o)
 	{
 		Scene.BuildPlay();
 		Console.WriteLine("pool: " + Scene.Named("Bullet(Clone)").Count + " bullets, init instance left " + Scene.Named("Bullets").Count);
 		BlobShape blob = Scene.MakeBlob(0, -200, b => { b.health = (int)Number(o, "health", 5); b.Initialize(new BlackRockShapes { numberOfPoints = 6, minimumDistance = 25, maximumDistance = 75 }); });
 		EngineLoop.Step();
 		Console.WriteLine("rock blob at " + blob.transform.position + ", health " + blob.health + ", collider " + blob.collider.bounds.min + " to " + blob.collider.bounds.max);
-		PauseManager.Paused = o.ContainsKey("paused") && o["paused"] == "true";
+		PauseManager.Paused = Flag(o, "paused");
 		for (int shot = 1; shot <= 3; shot++)
 		{
 			GameObject bullet = Bullet.Create(new Vector3(0, Number(o, "y", -100), 10), Quaternion.identity);
@@ -273,22 +274,23 @@ public static class Program
 			ts.SetPrevious(i > 0 ? types[i - 1] : TrackPiece.NONE);
 			ts.SetNext(i < types.Length - 1 ? types[i + 1] : TrackPiece.NONE);
 			string shown = "";
-			foreach (GameObject lane in new[] { ts.left, ts.middle, ts.right })
-				if (lane.active) shown += " " + lane.name + "(start cap " + ts.starts[Array.IndexOf(new[] { ts.left, ts.middle, ts.right }, lane)].active + ", end cap " + ts.endings[Array.IndexOf(new[] { ts.left, ts.middle, ts.right }, lane)].active + ")";
+			GameObject[] lanes = { ts.left, ts.middle, ts.right };
+			for (int lane = 0; lane < lanes.Length; lane++)
+				if (lanes[lane].active) shown += " " + lanes[lane].name + "(start cap " + ts.starts[lane].active + ", end cap " + ts.endings[lane].active + ")";
 			Console.WriteLine(types[i] + " at y " + ts.T.position.y + ":" + shown);
 		}
 		TrackSection found = TrackSection.TrackSectionsAtHeight(-130);
 		Console.WriteLine("section at height -130: " + (found == null ? "none" : found.sectionType + " at y " + found.T.position.y));
 		if (found != null) TrackSection.DeactivateTrack(found);
-		Console.WriteLine("after DeactivateTrack: section at height -130: " + (TrackSection.TrackSectionsAtHeight(-130) == null ? "none" : "still there") + ", shown " + Scene.Named("TrackSection(Clone)").FindAll(g => g.active).Count);
+		Console.WriteLine("after DeactivateTrack: section at height -130: " + (TrackSection.TrackSectionsAtHeight(-130) == null ? "none" : "still there") + ", shown " + Scene.Shown("TrackSection(Clone)"));
 		TrackSection.Reset();
-		Console.WriteLine("after Reset: shown " + Scene.Named("TrackSection(Clone)").FindAll(g => g.active).Count);
+		Console.WriteLine("after Reset: shown " + Scene.Shown("TrackSection(Clone)"));
 	}
 
 	static void GoldClusterJob(string[] args)
 	{
 		Scene.BuildPlay();
-		Console.WriteLine("clusters parked: " + EngineLoop.objects.FindAll(g => g.GetComponent<GoldCluster>() != null && !g.isAsset && !g.destroyed).Count + ", Preloader.ready " + Preloader.ready);
+		Console.WriteLine("clusters parked: " + Scene.With<GoldCluster>().Count + ", Preloader.ready " + Preloader.ready);
 		string[] names = args.Length > 1 ? args[1..] : new[] { "GD", "GD" };
 		for (int i = 0; i < names.Length; i++)
 		{
@@ -301,7 +303,7 @@ public static class Program
 				+ string.Join(" ", Scene.Named("Pickup(Clone)").ConvertAll(p => p.transform.position.ToString())));
 		}
 		GoldCluster.Reset();
-		Console.WriteLine("after Reset: clusters shown " + EngineLoop.objects.FindAll(g => g.GetComponent<GoldCluster>() != null && g.Live).Count);
+		Console.WriteLine("after Reset: clusters shown " + Scene.With<GoldCluster>().FindAll(c => c.gameObject.active).Count);
 		GameObject ui = Scene.Make("GoldClusterUI", null, 50, 50);
 		for (int i = 0; i < 3; i++) Scene.Make("Nugget", ui.transform, 15 * i, 0);
 		ui.AddComponent<GoldClusterUI>();
@@ -309,7 +311,7 @@ public static class Program
 		Console.WriteLine("GoldClusterUI gizmos: " + string.Join(" ", Gizmos.drawn.ConvertAll(r => "(" + r.x + ", " + r.y + ", " + r.width + "x" + r.height + ")")));
 	}
 
-	static void GoldWaveJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void GoldWaveJob(Dictionary<string, string> o)
 	{
 		Scene.BuildPlay();
 		GameObject wave = Scene.Make("GoldWave");
@@ -320,10 +322,10 @@ public static class Program
 		foreach (Transform nugget in wave.transform) Console.WriteLine("  " + nugget.localPosition);
 	}
 
-	static void BlobJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void BlobJob(Dictionary<string, string> o)
 	{
 		Scene.BuildStart();
-		bool init = o.ContainsKey("init") && o["init"] == "true";
+		bool init = Flag(o, "init");
 		BlackRockShapes shape = new BlackRockShapes { numberOfPoints = (int)Number(o, "points", 6), minimumDistance = Number(o, "min", 25), maximumDistance = Number(o, "max", 75) };
 		BlobShape blob = Scene.MakeBlob(0, -200, b => { if (init) b.init = true; else b.Initialize(shape); });
 		EngineLoop.Step();
@@ -342,7 +344,7 @@ public static class Program
 		}
 	}
 
-	static void BoostAnimJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void BoostAnimJob(Dictionary<string, string> o)
 	{
 		Scene.BuildPlay();
 		GameObject burst = Scene.Named("BoostPickupAnim")[0];
@@ -360,7 +362,7 @@ public static class Program
 		}
 	}
 
-	static void BouncyJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void BouncyJob(Dictionary<string, string> o)
 	{
 		Scene.BuildPlay();
 		Scene.AddBouncyIcon();
@@ -368,22 +370,20 @@ public static class Program
 		for (int i = 0; i < (int)Number(o, "count", 2); i++)
 		{
 			BouncyIcon.Create(names[i % names.Length]);
-			Console.WriteLine("Create(" + names[i % names.Length] + "): icons " + Icons().Count + ", busy " + Busy());
+			Console.WriteLine("Create(" + names[i % names.Length] + "): icons " + Scene.With<BouncyIcon>().Count + ", busy " + Busy());
 		}
 		EngineLoop.Run(1);
-		foreach (GameObject icon in Icons())
+		foreach (BouncyIcon icon in Scene.With<BouncyIcon>())
 			Console.WriteLine("  after 1 s: " + icon.GetComponentInChildren<PackedSprite>().CurAnimIndex + " at " + icon.transform.position + ", alpha " + icon.GetComponentInChildren<PackedSprite>().color.a.ToString("0.00"));
 		EngineLoop.Run(1.1f);
 		Console.WriteLine("after 2.1 s: busy " + Busy());
 		BouncyIcon.Create("gold");
-		Console.WriteLine("Create(gold) again: icons " + Icons().Count + ", busy " + Busy());
+		Console.WriteLine("Create(gold) again: icons " + Scene.With<BouncyIcon>().Count + ", busy " + Busy());
 	}
 
-	static System.Collections.Generic.List<GameObject> Icons() { return EngineLoop.objects.FindAll(g => !g.isAsset && !g.destroyed && g.GetComponent<BouncyIcon>() != null); }
+	static int Busy() { return Scene.With<BouncyIcon>().FindAll(i => !i.ready).Count; }
 
-	static int Busy() { return Icons().FindAll(g => !g.GetComponent<BouncyIcon>().ready).Count; }
-
-	static void AutoDestructJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void AutoDestructJob(Dictionary<string, string> o)
 	{
 		Scene.BuildStart();
 		Preloader.ready = false;
@@ -396,7 +396,7 @@ public static class Program
 		Console.WriteLine("destroyed after " + (Time.time - start).ToString("0.00") + " s more");
 	}
 
-	static void ConsumablesJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void ConsumablesJob(Dictionary<string, string> o)
 	{
 		Scene.BuildStart();
 		StartupConsumables consumables = Scene.AddConsumables();
@@ -414,7 +414,7 @@ public static class Program
 			Console.WriteLine("tapped " + o["tap"] + " at (" + at.x + ", " + at.y + "): head start " + Ground.skipDistance + ", resurrection " + Player.Singleton.resurrection
 				+ ", magnet " + Player.Singleton.magnet + ", icons shown " + StartupConsumables.activeIcons);
 		}
-		PauseManager.Paused = o.ContainsKey("pause") && o["pause"] == "true";
+		PauseManager.Paused = Flag(o, "pause");
 		for (int i = 0; i < 4; i++)
 		{
 			EngineLoop.Run(i == 0 ? 2.5f : 0.25f);
@@ -436,7 +436,7 @@ public static class Program
 		foreach (string line in mesh.text.Split('\n')) Console.WriteLine("  |" + line + "| width " + size.GetTextWidth(line));
 	}
 
-	static void TimersJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void TimersJob(Dictionary<string, string> o)
 	{
 		EngineLoop.Clear();
 		float seconds = Number(o, "seconds", 2);
@@ -456,7 +456,7 @@ public static class Program
 		Console.WriteLine(Time.time.ToString("0.00") + " s: done");
 	}
 
-	static void SpecialInfoJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void SpecialInfoJob(Dictionary<string, string> o)
 	{
 		EngineLoop.Clear();
 		string file = o.ContainsKey("file") ? o["file"] : "specialevents";
@@ -466,20 +466,20 @@ public static class Program
 			new SpecialInfo { name = "Gold rush", mode = SpecialMode.GOLD, triggerDistance = 1000, length = 300, obstacles = false },
 			new SpecialInfo { name = "Speed run", mode = SpecialMode.BOOST, triggerDistance = 2500, length = 500, obstacles = true, obstacleChance = 0.25f } };
 		Console.WriteLine("saving to " + Application.streamingAssetsPath + "/SpecialInfo/" + file + ".txt");
-		editor.Save(file, o.ContainsKey("overwrite") && o["overwrite"] == "true");
+		editor.Save(file, Flag(o, "overwrite"));
 		editor.Clear(true);
 		Console.WriteLine("cleared: settings " + (editor.specialInfo == null ? "none" : "" + editor.specialInfo.Length) + ", autosave written " + System.IO.File.Exists(Application.streamingAssetsPath + "/SpecialInfo/autosave.txt"));
 		editor.Load(file);
 		foreach (SpecialInfo s in editor.specialInfo)
 			Console.WriteLine("loaded: " + s.name + ", " + s.mode + ", at " + s.triggerDistance + " for " + s.length + ", obstacles " + s.obstacles + " (" + s.obstacleChance + ")");
 		using (System.IO.FileStream other = System.IO.File.Create(Application.streamingAssetsPath + "/SpecialInfo/other.txt"))
-			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(other, new System.Collections.Generic.List<string> { "not a setting" });
+			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(other, new List<string> { "not a setting" });
 		Console.WriteLine("loading other.txt, which holds a list of strings:");
 		editor.Load("other");
 		Console.WriteLine("settings kept: " + editor.specialInfo.Length);
 	}
 
-	static void AnimationJob(System.Collections.Generic.Dictionary<string, string> o)
+	static void AnimationJob(Dictionary<string, string> o)
 	{
 		EngineLoop.Clear();
 		GameObject go = new GameObject("Sprite");

@@ -138,6 +138,15 @@ public static class Scene
 		return EngineLoop.objects.FindAll(g => g.name == name && !g.destroyed && !g.isAsset);
 	}
 
+	/// <summary>How many of the objects with this name are shown.</summary>
+	public static int Shown(string name) { return Named(name).FindAll(g => g.active).Count; }
+
+	/// <summary>The components of this type on the scene's objects, shown or hidden.</summary>
+	public static List<T> With<T>() where T : Component
+	{
+		return EngineLoop.objects.FindAll(g => !g.destroyed && !g.isAsset && g.GetComponent<T>() != null).ConvertAll(g => g.GetComponent<T>());
+	}
+
 	/// <summary>A booster with its bobbing sprite, as the booster prefab and the pool's init instance are.</summary>
 	public static Booster MakeBooster(bool asset, Action<Booster> set = null)
 	{

@@ -5,8 +5,6 @@ using Xunit;
 
 public class PlayTests
 {
-	static int Shown(string name) { return Scene.Named(name).FindAll(g => g.active).Count; }
-
 	[Fact]
 	public void BoosterPoolBoostsPlayerAndReturns()
 	{
@@ -24,7 +22,7 @@ public class PlayTests
 		Booster.Create(new Vector3(0, 1000, 0), Quaternion.identity);
 		Assert.Throws<ArgumentOutOfRangeException>(() => Booster.Create());
 		PoolManager.resetPools();
-		Assert.Equal(0, Shown("Booster(Clone)"));
+		Assert.Equal(0, Scene.Shown("Booster(Clone)"));
 	}
 
 	[Fact]
@@ -102,7 +100,7 @@ public class PlayTests
 		Assert.Equal(new[] { true, false, true }, new[] { again.left.active, again.middle.active, again.right.active });
 		Assert.Null(TrackSection.Create(TrackPiece.TRIPLE));
 		TrackSection.Reset();
-		Assert.Equal(0, Shown("TrackSection(Clone)"));
+		Assert.Equal(0, Scene.Shown("TrackSection(Clone)"));
 	}
 
 	[Theory]
@@ -124,7 +122,7 @@ public class PlayTests
 	public void GoldClusterDropsPickupsAndReusesCopies()
 	{
 		Scene.BuildPlay();
-		Assert.Equal(24, EngineLoop.objects.FindAll(g => g.GetComponent<GoldCluster>() != null && !g.isAsset && !g.destroyed).Count);
+		Assert.Equal(24, Scene.With<GoldCluster>().Count);
 		GameObject first = GoldCluster.Create("GD");
 		first.transform.position = new Vector3(0, -300, 0);
 		first.GetComponent<GoldCluster>().Activate();
@@ -217,7 +215,7 @@ public class PlayTests
 	{
 		Scene.BuildPlay();
 		Scene.AddBouncyIcon();
-		Func<List<BouncyIcon>> icons = () => EngineLoop.objects.FindAll(g => !g.isAsset && !g.destroyed && g.GetComponent<BouncyIcon>() != null).ConvertAll(g => g.GetComponent<BouncyIcon>());
+		Func<List<BouncyIcon>> icons = Scene.With<BouncyIcon>;
 		BouncyIcon.Create("gold");
 		BouncyIcon.Create("boost");
 		Assert.Equal(2, icons().Count);
