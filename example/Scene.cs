@@ -44,6 +44,8 @@ public static class Scene
 	public static void BuildStart()
 	{
 		EngineLoop.Clear();
+		// A fresh start: the pools register their resets again as the scene wakes.
+		PoolManager.resetPools = null;
 		GameState.gameState = GState.STARTUP;
 		new GameObject("Global").AddComponent<Global>();
 		Material[] materials = new Material[38];
