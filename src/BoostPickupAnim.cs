@@ -1,5 +1,5 @@
 /*
- * Plays a short burst effect with one shared instance. Spawn moves it to a point at z -20, resets
+ * Plays a short burst effect with one shared instance. Spawn moves it to a point at zDepth, resets
  * the timer and shows the circle and lines sprites. Update then grows both, fades them and spins
  * the lines until the timer reaches 1, and then hides them. Each Spawn restarts the same effect,
  * so only one burst shows at a time.
@@ -41,7 +41,7 @@ public class BoostPickupAnim : MonoBehaviour
 		if (!_singleton)
 			return;
 		
-		position.z = -20;
+		position.z = _singleton.zDepth;
 		_singleton.transform.position = position;
 		_singleton.circle.SetSize(_singleton.startSize, _singleton.startSize);
 		_singleton.t = 0;

@@ -3,8 +3,8 @@
  * instance with init set fills the static inactive list with 50 copies from Resources, registers
  * Reset with PoolManager.resetPools and destroys itself. Create takes the first inactive copy and
  * sends Activated. Each frame outside pause, Update counts life down and casts three short rays
- * ahead. It damages any Destructible struck, returns to the pool on a hit or timeout, and then
- * moves.
+ * ahead. It damages the first Destructible struck and returns to the pool on a hit or timeout;
+ * otherwise it moves.
  */
 using UnityEngine;
 using System.Collections;
@@ -46,6 +46,7 @@ public class Bullet : MonoBehaviour
 		if (life <= 0)
 		{
 			Deactivate();
+			return;
 		}
 		// Three rays at world x offsets -5, 0 and +5, not rotated with the bullet.
 		for (int side = -1; side < 2; ++side)
@@ -59,9 +60,10 @@ public class Bullet : MonoBehaviour
 				if (d)
 					d.Damage(bulletDamage);
 				
-				// Any hit on that layer ends the bullet, with or without a Destructible; a second
-				// Deactivate in the same frame returns false.
+				// Any hit on that layer ends the bullet, with or without a Destructible, so it damages
+				// once at most.
 				Deactivate();
+				return;
 			}
 		}
 		T.Translate(-T.up * speed * Time.deltaTime, Space.World);

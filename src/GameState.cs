@@ -98,6 +98,7 @@ public class GameState : MonoBehaviour
 		TextureManager.Load(MaterialIndex.VEHICLES);
 		TextureManager.Load(MaterialIndex.VEHICLES_COLORIZED);
 		TextureManager.Load(MaterialIndex.SHOP_ICONS);
+		TextureManager.Load(MaterialIndex.SHOP_ICONS_DOUBLE);
 		TextureManager.Load(MaterialIndex.BLACKBARS);
 		TextureManager.Load(MaterialIndex.SCORE_SCREEN);
 		TextureManager.Load(MaterialIndex.MAGNET_ANIMATION);
@@ -137,8 +138,7 @@ public class GameState : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Same as MiniToStart, except that it sets StartUI.autoStart before StartUI is activated and
-	/// also reloads SHOP_ICONS_DOUBLE.
+	/// Same as MiniToStart, except that it sets StartUI.autoStart before StartUI is activated.
 	/// </summary>
 	static void MiniToStartAuto()
 	{

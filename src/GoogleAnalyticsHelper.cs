@@ -105,7 +105,7 @@ public class GoogleAnalyticsHelper
 		//Escape Strings
 		string utma = __utma_p1 + "." + __utma_p2 + "." + __utma_p3 + "." + __utma_p3 + "." + __utma_p3 + ".2" + UnityEngine.WWW.EscapeURL(";") + UnityEngine.WWW.EscapeURL("+");
 		string utmz = "utmcsr" + equalsSign + "(direct)" + pipeSign + "utmccn" + equalsSign + "(direct)" + pipeSign + "utmcmd" + equalsSign + "(none)" + UnityEngine.WWW.EscapeURL(";");
-		string tmpString = __utma_p1 + "." + __utma_p3 + "2.2.2." + utmz;
+		string tmpString = __utma_p1 + "." + __utma_p3 + ".2.2.2." + utmz;
 		
 		// An empty page name falls back to the name of the loaded scene.
 		if(page.Length==0)
@@ -129,7 +129,7 @@ public class GoogleAnalyticsHelper
 		requestParams.Add("utmdt", UnityEngine.WWW.EscapeURL(page));
 		requestParams.Add("utmhid", __utma_p2.ToString());
 		requestParams.Add("utmr", "-");
-		requestParams.Add("utmp", page);
+		requestParams.Add("utmp", UnityEngine.WWW.EscapeURL(page));
 		requestParams.Add("utmac", accountid);
 		
 		requestParams.Add("utmcc", "__utma" + equalsSign + utma + "__utmz" + equalsSign + tmpString);

@@ -51,6 +51,11 @@ public class StartupConsumables : MonoBehaviour {
         }
 	}
 	
+	void OnDestroy ()
+	{
+		PoolManager.resetPools -= Reset;
+	}
+	
 	void Start ()
 	{
 		for (int i = 0; i < icons.Length; i++) {

@@ -19,7 +19,7 @@ public class StringUtils : MonoBehaviour {
 			// Each line keeps a trailing space; the test measures the line with the next word,
 			// without its space.
 			width = ts.GetTextWidth(line + words[i]);
-			if (width > maxWidth) {
+			if (width > maxWidth && line.Length > 0) {
 				returnStr = returnStr + line + '\n';
 				line = words[i] + ' ';
 				continue;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -61,7 +62,23 @@ public class PlayTests
 		GameObject bullet = Bullet.Create(new Vector3(0, -100, 10), Quaternion.identity);
 		EngineLoop.Run(0.3f);
 		Assert.False(bullet.active);
-		Assert.Equal(2, blob.health);
+		Assert.Equal(4, blob.health);
+	}
+
+	[Fact]
+	public void BulletOutOfLifeNeitherDamagesNorMoves()
+	{
+		Scene.BuildPlay();
+		PauseManager.Paused = false;
+		BlobShape blob = Scene.MakeBlob(0, -200, b => { b.health = 5; b.Initialize(new BlackRockShapes { numberOfPoints = 6, minimumDistance = 25, maximumDistance = 75 }); });
+		EngineLoop.Step();
+		GameObject bullet = Bullet.Create(new Vector3(0, blob.collider.bounds.max.y + 3, 10), Quaternion.identity);
+		typeof(Bullet).GetField("life", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bullet.GetComponent<Bullet>(), 0.001f);
+		Vector3 start = bullet.transform.position;
+		EngineLoop.Step();
+		Assert.False(bullet.active);
+		Assert.Equal(5, blob.health);
+		Assert.Equal(start, bullet.transform.position);
 	}
 
 	[Fact]

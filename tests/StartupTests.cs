@@ -58,7 +58,7 @@ public class StartupTests
 		Assert.Equal("StartUI", Scene.ActiveScreen());
 		Assert.False(Scene.minigame.active || Scene.credits.active);
 		Assert.Equal(autoStart, StartUI.autoStart);
-		Assert.Equal(autoStart, Slot(MaterialIndex.SHOP_ICONS_DOUBLE).mainTexture != null);
+		Assert.Equal(left == GState.MINIGAME, Slot(MaterialIndex.SHOP_ICONS_DOUBLE).mainTexture != null);
 	}
 
 	[Fact]

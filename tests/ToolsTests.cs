@@ -68,6 +68,15 @@ public class ToolsTests
 	}
 
 	[Fact]
+	public void DestroyedConsumablesLeaveThePoolResets()
+	{
+		StartupConsumables c = Consumables("magnet");
+		UnityEngine.Object.Destroy(c.gameObject);
+		EngineLoop.Step();
+		Assert.Null(PoolManager.resetPools);
+	}
+
+	[Fact]
 	public void WrapBreaksByMeasuredWidthAndLeavesObjectHidden()
 	{
 		EngineLoop.Clear();
