@@ -4,14 +4,12 @@
  * a tenth of a second later.
  */
 using UnityEngine;
-using System.Collections.Generic;
 
 public class GraphicSelect : MonoBehaviour
 {
 	public GameObject allObjects;
 
 	private bool goingToLoad;
-	static Dictionary<string, int> bf;
 
 	void Awake()
 	{

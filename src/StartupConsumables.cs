@@ -6,7 +6,6 @@
  * All state goes through the static singleton, set by whichever instance woke last.
  */
 using UnityEngine;
-using System.Collections.Generic;
 using System.Collections;
 
 public class StartupConsumables : MonoBehaviour {
@@ -81,8 +80,6 @@ public class StartupConsumables : MonoBehaviour {
 		}
 		activeIcons = 0;
 	}
-	
-	private static Dictionary<string, int> bl;
 	
 	/// <summary>
 	/// Places each shown icon at the smoothed height for t, which SmoothStep clamps to [0,1];
