@@ -51,8 +51,8 @@ public class BouncyIcon : MonoBehaviour
 			}
 		}
 		
-		BouncyIcon masterReturn = (Instantiate(prefab) as GameObject).GetComponent<BouncyIcon>();
-		masterReturn.Spawn(iconName);
+		BouncyIcon icon = (Instantiate(prefab) as GameObject).GetComponent<BouncyIcon>();
+		icon.Spawn(iconName);
 	}
 	
 	public void Spawn (string iconName)

@@ -14,8 +14,8 @@ public class Bullet : MonoBehaviour
 {
 	private const float bulletSize = 5;
 
-	private static List<GameObject> activePickups = new List<GameObject>();
-	private static List<GameObject> inactivePickups = new List<GameObject>();
+	private static List<GameObject> activeBullets = new List<GameObject>();
+	private static List<GameObject> inactiveBullets = new List<GameObject>();
 	
 	public bool init;
 	private static Object staticPrefab;
@@ -76,22 +76,22 @@ public class Bullet : MonoBehaviour
 	
 	public static GameObject Create(Vector3 position, Quaternion rotation)
 	{
-		GameObject go = GetPickup();
+		GameObject go = GetBullet();
 		go.transform.position = position;
 		go.transform.rotation = rotation;
 		
 		return go;
 	}
 	
-	private static GameObject GetPickup()
+	private static GameObject GetBullet()
 	{
 		// Throws when all 50 bullets are in use.
-		GameObject go = inactivePickups[0];
-		inactivePickups.RemoveAt(0);
+		GameObject go = inactiveBullets[0];
+		inactiveBullets.RemoveAt(0);
 		go.SetActiveRecursively(true);
 		// Sent without DontRequireReceiver, so the pooled object must have an Activated receiver.
 		go.SendMessage ("Activated"); 
-		activePickups.Add (go);
+		activeBullets.Add (go);
 		
 		return go;
 	}
@@ -103,21 +103,21 @@ public class Bullet : MonoBehaviour
 	
 	private static void Reset()
 	{
-		// Each Deactivate removes the object from activePickups, so i-- then ++i keeps reading
+		// Each Deactivate removes the object from activeBullets, so i-- then ++i keeps reading
 		// index 0 until the list is empty.
-		for (int i = 0; i < activePickups.Count; ++i)
+		for (int i = 0; i < activeBullets.Count; ++i)
 		{
-			activePickups[i--].SendMessage("Deactivate");
+			activeBullets[i--].SendMessage("Deactivate");
 		}
 	}
 	
 	private bool Deactivate()
 	{
-		if(!activePickups.Contains(gameObject)) return false;
+		if(!activeBullets.Contains(gameObject)) return false;
 		
-		activePickups.Remove(gameObject);
+		activeBullets.Remove(gameObject);
 		gameObject.SetActiveRecursively(false);
-		inactivePickups.Add(gameObject);
+		inactiveBullets.Add(gameObject);
 		
 		return true;
 	}
@@ -127,14 +127,14 @@ public class Bullet : MonoBehaviour
 		if (init)
 		{
 			staticPrefab = Resources.Load("Prefabs/Bullet");
-			inactivePickups.Clear();
-			activePickups.Clear();
+			inactiveBullets.Clear();
+			activeBullets.Clear();
 	
 			for (int i = 0; i < 50; ++i)
 			{
 				GameObject go = Instantiate(staticPrefab) as GameObject;
 				go.SetActiveRecursively(false);
-				inactivePickups.Add (go);
+				inactiveBullets.Add (go);
 			}
 			
 			PoolManager.resetPools += Reset;			
