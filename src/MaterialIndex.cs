@@ -1,6 +1,6 @@
 /*
  * Material slots of TextureManager; each value indexes its materials and texture names.
- * TextureManager overrides the names of slots 27, 28, 36 and 37 when it wakes.
+ * TextureManager overrides the names of the vehicle and minigame slots when it wakes.
  */
 public enum MaterialIndex
 {

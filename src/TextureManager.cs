@@ -25,9 +25,9 @@ public class TextureManager : MonoBehaviour {
 
         // Overrides these slots' names at wake, after the serialized values are applied;
         // ReplaceWith can change any slot later.
-        textureNames[27] = textureNames[28] = "Textures/Android/Vehicles";
-        textureNames[36] = "Textures/Android/Minigame";
-        textureNames[37] = "Textures/Android/MinigameText";
+        textureNames[(int)MaterialIndex.VEHICLES] = textureNames[(int)MaterialIndex.VEHICLES_COLORIZED] = "Textures/Android/Vehicles";
+        textureNames[(int)MaterialIndex.MINIGAME] = "Textures/Android/Minigame";
+        textureNames[(int)MaterialIndex.MINIGAME_TEXT] = "Textures/Android/MinigameText";
 	}
 	
 	private void OnApplicationQuit () {
