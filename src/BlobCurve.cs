@@ -35,7 +35,7 @@ public class BlobCurve : MonoBehaviour
 		Vector2[] uvs = new Vector2[(numPieces+1)*2];
 		Vector3[] normals = new Vector3[(numPieces+1)*2];
 		
-		float intervalStep = 1.0f / (float)segments;
+		float intervalStep = 1.0f / segments;
 		
 		int c = 0;
 		Vector3 d;
@@ -52,13 +52,13 @@ public class BlobCurve : MonoBehaviour
 			// Wraps so the last point eases back toward the first radius.
 			float nextDist = positions[(p+1) % numPoints];
 			
-			a = ((float)p * Mathf.PI*2) / (float)numPoints;
+			a = (p * Mathf.PI*2) / numPoints;
 			
 			for (float interval = 0; interval < 1; interval += intervalStep)
 			{
 				// b spans one point's share of the circle. With 6 points, p = 1 and interval 0.5
 				// give a = π/3 and b = π/6, so the sample sits at π/2.
-				b = (interval * Mathf.PI*2) / (float)numPoints;
+				b = (interval * Mathf.PI*2) / numPoints;
 				
 				float tmpDist = MathUtils.CosInterpolate(dist, nextDist, interval);
 				x = Mathf.Cos(a + b) * tmpDist;
@@ -78,8 +78,8 @@ public class BlobCurve : MonoBehaviour
 				
 				// u stays at p * _Scale for every sample of a point, and v is 1 on the inner edge
 				// and 0 on the outer.
-				uvs[c] = new Vector2((float)p * _Scale, 1);
-				uvs[c+1] = new Vector2((float)p * _Scale, 0);
+				uvs[c] = new Vector2(p * _Scale, 1);
+				uvs[c+1] = new Vector2(p * _Scale, 0);
 				
 				c += 2;
 			}

@@ -106,13 +106,13 @@ public class BlobShape : Destructible
 			float dist = positions[p];
 			float nextDist = positions[(p+1) % numPoints];
 			
-			float a = ((float)p * Mathf.PI*2) / (float)numPoints;
+			float a = (p * Mathf.PI*2) / numPoints;
 			
 	        // The next loop steps through the radius of the circle
-	        for (float i = 0; i < 1; i += 1.0f/((float)segments))
+	        for (float i = 0; i < 1; i += 1.0f/segments)
 	        {
 				// i is between 0 and 1 while we want to interpolate between the start angle and the end angle
-				float b = (i * Mathf.PI*2) / (float)numPoints;
+				float b = (i * Mathf.PI*2) / numPoints;
 				
 	            // find the real radius from the distance we've chosen
 	            // and interpolate between the values for our position
