@@ -45,16 +45,14 @@ public class TrackSection : MonoBehaviour {
 	static TrackSection () {
 		activeTrackSections = new List<TrackSection>();
 		inactiveTrackSections = new List<TrackSection>();
-		List<int[]> ap = new List<int[]>();
-		ap.Add(new int[4] {0, 1, 2, 3});
-		ap.Add(new int[5] {0, 2, 3, 4, 5});
-		ap.Add(new int[1] {0});
-		ap.Add(new int[5] {0, 1, 2, 5, 6});
-		ap.Add(new int[2] {0, 1});
-		ap.Add(new int[3] {0, 1, 3});
-		ap.Add(new int[2] {0, 3});
-
-        availablePieces = ap;
+		availablePieces = new List<int[]>();
+		availablePieces.Add(new int[4] {0, 1, 2, 3});
+		availablePieces.Add(new int[5] {0, 2, 3, 4, 5});
+		availablePieces.Add(new int[1] {0});
+		availablePieces.Add(new int[5] {0, 1, 2, 5, 6});
+		availablePieces.Add(new int[2] {0, 1});
+		availablePieces.Add(new int[3] {0, 1, 3});
+		availablePieces.Add(new int[2] {0, 3});
 	}
 	
 	/// <summary>
