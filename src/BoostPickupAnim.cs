@@ -60,14 +60,14 @@ public class BoostPickupAnim : MonoBehaviour
 			
 			if (t >= 1) t = 1;
 			
-			float normal = Mathf.Lerp(startSize, endSide, t);
+			float size = Mathf.Lerp(startSize, endSide, t);
 			
 			c.a = 1 - (t*t) ;
 			
-			circle.SetSize(normal, normal);
+			circle.SetSize(size, size);
 			circle.SetColor(c);
 			
-			lines.SetSize(normal * (1 + t), normal * (1 + t));
+			lines.SetSize(size * (1 + t), size * (1 + t));
 			lines.SetColor(c);
 			
 			lines.transform.Rotate(0, 0, Time.deltaTime * rotationSpeed);

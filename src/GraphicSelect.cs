@@ -25,11 +25,11 @@ public class GraphicSelect : MonoBehaviour
 		if(goingToLoad)
 			return;
 		
-		// A click counts on release: b is true only when the button was down last frame and is up
-		// now.
-		bool b = mouseDown && Input.GetAxis("Fire1") <= 0;
+		// A click counts on release: released is true only when the button was down last frame and
+		// is up now.
+		bool released = mouseDown && Input.GetAxis("Fire1") <= 0;
 		mouseDown = Input.GetAxis("Fire1") > 0;
-		if(b)
+		if(released)
 		{
 			mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if(Physics.Raycast(mouseRay, out hitInfo))
